@@ -1,0 +1,149 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Security.Cryptography;
+using System.Windows.Forms;
+using System.Xml;
+
+namespace Avatar
+{
+    public struct Server
+    {
+        public static string SoftDownUrl;  //服务器端的下载路径
+        public static string SoftVerson;   //服务器端的软件版本
+        public static string SoftChanges;  //服务器更新程序的改进日志
+        public static string UpdaterVerson;  //服务器端的更新器的版本
+        public static string UpdaterDownUrl;    //服务器端的下载路径
+        public static bool IsNewSoft = false;   //是否有新版软件
+        public static bool IsNewUpdater = false;    //是否有新版
+
+    }
+    public class UpdateHelper
+    {
+        public const string URL_UPDATE_XML = "http://updates.example/Updater/Updater/UpdaterTest.xml";//在生产环境中请正确更改此处
+        public const string URL_DOWN_UPDATER = "http://updates.example/Updater/Updater/Updater.exe";//在生产环境中请正确更改此处
+        public static bool CheckNewVersion(string softName)
+        {
+            try
+            {
+                WebClient wc = new WebClient();
+                Stream stream = wc.OpenRead(URL_UPDATE_XML);
+                XmlDocument doc = new XmlDocument();
+                doc.Load(stream);
+                XmlNode root = doc.SelectSingleNode("Updater");
+
+                foreach (XmlNode xn in root)
+                {
+
+                    if (xn.Name == "Soft" && xn.Attributes["Name"].Value == softName)
+                    {
+                        Server.SoftVerson = xn["Verson"].InnerText;
+                        Server.SoftChanges = xn["Changes"].InnerText;
+                        Server.SoftDownUrl = xn["DownUrl" + App.COMPILE.ToString()].InnerText;
+                        if (CompareVersion(Server.SoftVerson, App.VERSION) > 0)
+                            Server.IsNewSoft = true;
+                    }
+                    if (xn.Name == "Soft" && xn.Attributes["Name"].Value == "Updater")
+                    {
+                        Server.UpdaterVerson = xn["Verson"].InnerText;
+                        Server.UpdaterDownUrl = xn["DownUrl"].InnerText;
+                        if (CompareVersion(Server.UpdaterVerson, App.UPDATER_VERSION) > 0)
+                            Server.IsNewUpdater = true;
+                    }
+
+
+                }
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+
+
+
+        }
+
+
+
+        /// <summary>
+        /// 比较版本号大小，srvVer服务器更新版本更新的版本，curVer当前客户端版本
+        /// </summary>
+        /// <param name="srvVer"></param>
+        /// <param name="curVer"></param>
+        private static long CompareVersion(string srvVer, string curVer)
+        {
+            try
+            {
+                int n1 = srvVer.Trim().Length;
+                int n2 = curVer.Trim().Length;
+                int maxLen = 0;
+                if (n1 > n2)
+                    maxLen = n1;
+                else
+                    maxLen = n2;
+                srvVer = srvVer.Trim().Replace(".", "").PadRight(maxLen, '0');
+                curVer = curVer.Trim().Replace(".", "").PadRight(maxLen, '0');
+
+                return Convert.ToInt64(srvVer) - Convert.ToInt64(curVer);
+
+            }
+            catch (Exception ex)
+            {
+                MB.Info(ex.Message);
+                return 0;
+            }
+        }
+
+        public static bool DownloadFile(string downUrl, string saveDir,ProgressBar progressBar=null,Label lblMsg=null)
+        {
+            float percent = 0;
+            try
+            {
+                HttpWebRequest Myrq = (HttpWebRequest)HttpWebRequest.Create(downUrl);
+                HttpWebResponse myrp = (HttpWebResponse)Myrq.GetResponse();
+                long totalBytes = myrp.ContentLength;
+                if (progressBar != null)
+                {
+                    progressBar.Maximum = (int)totalBytes;//设置进度条的最大值
+                }
+                Stream st = myrp.GetResponseStream();//得到响应流
+                Stream so = new System.IO.FileStream(saveDir, System.IO.FileMode.Create);
+
+                long totalDownloadedByte = 0;
+                byte[] by = new byte[1024];
+                int osize = st.Read(by, 0, (int)by.Length);
+                while (osize > 0)
+                {
+                    totalDownloadedByte = osize + totalDownloadedByte;
+                    Application.DoEvents();
+                    so.Write(by, 0, osize);
+                    if (progressBar != null)
+                    {
+                        progressBar.Value = (int)totalDownloadedByte;//设置进度条的值
+                    }
+                    osize = st.Read(by, 0, (int)by.Length);
+
+                    percent = (float)totalDownloadedByte / (float)totalBytes * 100;
+                    if (lblMsg!=null)
+                        lblMsg.Text = "当前下载进度：" + percent.ToString("n") + "%";
+                    Application.DoEvents(); //必须加注这句代码，否则label1将因为循环执行太快而来不及显示信息
+                }
+                so.Close();
+                st.Close();
+                return true;
+            }
+            catch (System.Exception ex)
+            {
+                if (lblMsg != null)
+                    MB.Error("下载发生错误，请尝试重新升级或联系客服。\n错误原因：" + ex.Message);
+                return false;
+            }
+
+
+        }
+
+
+
+    }
+}
