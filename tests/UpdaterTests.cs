@@ -130,12 +130,13 @@ namespace Avatar.Tests
         }
 
         [Fact]
-        public void FailedDownloadWithoutLabelReturnsFalseSilently()
+        public async Task FailedDownloadWithoutLabelReturnsFalseSilently()
         {
             string path = Path.Combine(TempDir(), "Soft.exe");
             Task<bool> down = Task.Run(() => UpdateHelper.DownloadFile("http://127.0.0.1:1/Soft.exe", path));
-            Assert.True(down.Wait(30000), "出错时弹出了对话框");
-            Assert.False(down.Result);
+            // 弹出对话框会一直等待
+            Assert.Same(down, await Task.WhenAny(down, Task.Delay(30000)));
+            Assert.False(await down);
             Assert.False(File.Exists(path));
         }
 
