@@ -82,7 +82,7 @@ static int entry_of(const char *p, size_t n, const char **key, size_t *klen, con
 int GetPrivateProfileString(const char *section, const char *key, const char *def, char *buf, int size, const char *file)
 {
     char *s = load(file);
-    const char *val = def ? def : "", *p, *next, *name, *k, *v;
+    const char *val = def, *p, *next, *name, *k, *v;
     size_t vlen = strlen(val), n, len, klen, l;
     int in = 0;
     for (p = s; p && *p; p = next)
@@ -97,15 +97,10 @@ int GetPrivateProfileString(const char *section, const char *key, const char *de
             break;
         }
     }
-    if (size <= 0)
-        vlen = 0;
-    else
-    {
-        if (vlen > (size_t)size - 1)
-            vlen = size - 1;
-        memcpy(buf, val, vlen);
-        buf[vlen] = 0;
-    }
+    if (vlen > (size_t)size - 1)
+        vlen = size - 1;
+    memcpy(buf, val, vlen);
+    buf[vlen] = 0;
     free(s);
     return (int)vlen;
 }
