@@ -18,7 +18,7 @@ namespace Avatar
                 {
                     string[] s = args[0].ToString().Split(new char[] { ',' });
                     FrmUpdater.RestartSoft = s[0].Trim();
-                    FrmUpdater.DownUrl = s[1].Trim();
+                    FrmUpdater.DownUrl = s.Length > 1 ? s[1].Trim() : null;
                 }
                 
             }

@@ -84,12 +84,14 @@ namespace Avatar.Tests
             Assert.True(File.Exists(Path.Combine(dir, "ran.txt")), "新版软件没有运行");
         }
 
-        [Fact]
-        public void StartWithoutTargetDownloadsNothing()
+        [Theory]
+        [InlineData(",http://127.0.0.1:{0}/Soft.exe")]
+        [InlineData("Soft.exe")]
+        public void StartWithoutTargetDownloadsNothing(string arg)
         {
             var requests = new List<string>();
             using (Serve(new byte[] { 1 }, requests, out int port) as IDisposable)
-            using (Process p = StartUpdater(",http://127.0.0.1:" + port + "/Soft.exe"))
+            using (Process p = StartUpdater(string.Format(arg, port)))
             {
                 Thread.Sleep(6000);
                 Assert.False(p.HasExited, "窗口没有打开");
