@@ -129,6 +129,8 @@ namespace Avatar
                         lblMsg.Text = "当前下载进度：" + percent.ToString("n") + "%";
                     Application.DoEvents(); //必须加注这句代码，否则label1将因为循环执行太快而来不及显示信息
                 }
+                if (totalDownloadedByte < totalBytes)
+                    throw new IOException("连接中断，文件没有下载完整");
                 so.Close();
                 st.Close();
                 return true;

@@ -140,6 +140,21 @@ namespace Avatar.Tests
             Assert.Same(down, await Task.WhenAny(down, Task.Delay(30000)));
             Assert.False(await down);
             Assert.False(File.Exists(path));
+
+            // 连接在文件下载完之前断开
+            var tcp = new TcpListener(IPAddress.Loopback, 0);
+            tcp.Start();
+            Task cut = Task.Run(() =>
+            {
+                using (Socket s = tcp.AcceptSocket())
+                {
+                    s.Receive(new byte[4096]);
+                    s.Send(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 100\r\n\r\nhalf"));
+                }
+            });
+            Assert.False(UpdateHelper.DownloadFile("http://127.0.0.1:" + ((IPEndPoint)tcp.LocalEndpoint).Port + "/Soft.exe", path));
+            await cut;
+            tcp.Stop();
         }
 
         [Fact]
