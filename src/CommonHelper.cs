@@ -98,17 +98,19 @@ namespace Avatar
         public static bool DownloadFile(string downUrl, string saveDir,ProgressBar progressBar=null,Label lblMsg=null)
         {
             float percent = 0;
+            HttpWebResponse myrp = null;
+            Stream st = null, so = null;
             try
             {
                 HttpWebRequest Myrq = (HttpWebRequest)HttpWebRequest.Create(downUrl);
-                HttpWebResponse myrp = (HttpWebResponse)Myrq.GetResponse();
+                myrp = (HttpWebResponse)Myrq.GetResponse();
                 long totalBytes = myrp.ContentLength;
-                if (progressBar != null)
+                if (progressBar != null && totalBytes > 0 && totalBytes <= int.MaxValue)
                 {
                     progressBar.Maximum = (int)totalBytes;//设置进度条的最大值
                 }
-                Stream st = myrp.GetResponseStream();//得到响应流
-                Stream so = new System.IO.FileStream(saveDir, System.IO.FileMode.Create);
+                st = myrp.GetResponseStream();//得到响应流
+                so = new System.IO.FileStream(saveDir, System.IO.FileMode.Create);
 
                 long totalDownloadedByte = 0;
                 byte[] by = new byte[1024];
@@ -118,7 +120,7 @@ namespace Avatar
                     totalDownloadedByte = osize + totalDownloadedByte;
                     Application.DoEvents();
                     so.Write(by, 0, osize);
-                    if (progressBar != null)
+                    if (progressBar != null && totalDownloadedByte <= progressBar.Maximum)
                     {
                         progressBar.Value = (int)totalDownloadedByte;//设置进度条的值
                     }
@@ -140,6 +142,15 @@ namespace Avatar
                 if (lblMsg != null)
                     MB.Error("下载发生错误，请尝试重新升级或联系客服。\n错误原因：" + ex.Message);
                 return false;
+            }
+            finally
+            {
+                if (so != null)
+                    so.Close();
+                if (st != null)
+                    st.Close();
+                if (myrp != null)
+                    myrp.Close();
             }
 
 
