@@ -30,6 +30,8 @@ namespace Avatar
                 Stream stream = wc.OpenRead(URL_UPDATE_XML);
                 XmlDocument doc = new XmlDocument();
                 doc.Load(stream);
+                stream.Close();
+                wc.Dispose();
                 XmlNode root = doc.SelectSingleNode("Updater");
 
                 foreach (XmlNode xn in root)
