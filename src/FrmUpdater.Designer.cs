@@ -64,6 +64,7 @@ namespace Avatar
             // 
             // btnRestart
             // 
+            this.btnRestart.Enabled = false;
             this.btnRestart.Location = new System.Drawing.Point(27, 191);
             this.btnRestart.Name = "btnRestart";
             this.btnRestart.Size = new System.Drawing.Size(131, 31);
@@ -74,6 +75,7 @@ namespace Avatar
             // 
             // btnReDown
             // 
+            this.btnReDown.Enabled = false;
             this.btnReDown.Location = new System.Drawing.Point(181, 191);
             this.btnReDown.Name = "btnReDown";
             this.btnReDown.Size = new System.Drawing.Size(131, 31);

@@ -52,7 +52,11 @@ namespace Avatar
 
         private void btnReDown_Click(object sender, EventArgs e)
         {
+            btnRestart.Enabled = false;
+            btnReDown.Enabled = false;
             UpdateHelper.DownloadFile(DownUrl, RestartSoft, progressBar1, lblMsg);
+            btnRestart.Enabled = true;
+            btnReDown.Enabled = true;
         }
 
         private void btnExit_Click(object sender, EventArgs e)
