@@ -153,7 +153,8 @@ namespace Avatar
         /// </summary>
         public static void ClearAllSection()
         {
-            WriteString(null, null, null);
+            AutoCreatePath();
+            File.WriteAllText(file, string.Empty);
         }
 
         /// <summary>

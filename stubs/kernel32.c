@@ -105,14 +105,18 @@ int GetPrivateProfileString(const char *section, const char *key, const char *de
     return (int)vlen;
 }
 
-/* 值为 NULL 删除键，键为 NULL 删除节，节为 NULL 删除所有节 */
+/* 值为 NULL 删除键，键为 NULL 删除节；节为 NULL 时只是刷新缓存，这里直接写文件，无事可做 */
 long WritePrivateProfileString(const char *section, const char *key, const char *val, const char *file)
 {
-    char *s = section ? load(file) : NULL;
+    char *s;
     const char *p, *next, *name, *k, *v;
     size_t n, len, klen, vlen;
     int in = 0, found = 0, done = !key || !val;
-    FILE *f = fopen(file, "wb");
+    FILE *f;
+    if (!section)
+        return 1;
+    s = load(file);
+    f = fopen(file, "wb");
     if (!f)
     {
         free(s);
