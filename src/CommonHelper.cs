@@ -100,46 +100,46 @@ namespace Avatar
         public static bool DownloadFile(string downUrl, string saveDir,ProgressBar progressBar=null,Label lblMsg=null)
         {
             float percent = 0;
-            HttpWebResponse myrp = null;
-            Stream st = null, so = null;
+            HttpWebResponse response = null;
+            Stream responseStream = null, fileStream = null;
             try
             {
-                HttpWebRequest Myrq = (HttpWebRequest)HttpWebRequest.Create(downUrl);
-                myrp = (HttpWebResponse)Myrq.GetResponse();
-                long totalBytes = myrp.ContentLength;
+                HttpWebRequest request = (HttpWebRequest)HttpWebRequest.Create(downUrl);
+                response = (HttpWebResponse)request.GetResponse();
+                long totalBytes = response.ContentLength;
                 if (progressBar != null && totalBytes > 0 && totalBytes <= int.MaxValue)
                 {
                     progressBar.Maximum = (int)totalBytes;//设置进度条的最大值
                 }
-                st = myrp.GetResponseStream();//得到响应流
-                so = new System.IO.FileStream(saveDir, System.IO.FileMode.Create);
+                responseStream = response.GetResponseStream();//得到响应流
+                fileStream = new FileStream(saveDir, FileMode.Create);
 
                 long totalDownloadedByte = 0;
-                byte[] by = new byte[1024];
-                int osize = st.Read(by, 0, (int)by.Length);
-                while (osize > 0)
+                byte[] buffer = new byte[1024];
+                int readSize = responseStream.Read(buffer, 0, buffer.Length);
+                while (readSize > 0)
                 {
-                    totalDownloadedByte = osize + totalDownloadedByte;
+                    totalDownloadedByte = readSize + totalDownloadedByte;
                     Application.DoEvents();
-                    so.Write(by, 0, osize);
+                    fileStream.Write(buffer, 0, readSize);
                     if (progressBar != null && totalDownloadedByte <= progressBar.Maximum)
                     {
                         progressBar.Value = (int)totalDownloadedByte;//设置进度条的值
                     }
-                    osize = st.Read(by, 0, (int)by.Length);
+                    readSize = responseStream.Read(buffer, 0, buffer.Length);
 
-                    percent = (float)totalDownloadedByte / (float)totalBytes * 100;
+                    percent = (float)totalDownloadedByte / totalBytes * 100;
                     if (lblMsg!=null)
                         lblMsg.Text = "当前下载进度：" + percent.ToString("n") + "%";
-                    Application.DoEvents(); //必须加注这句代码，否则label1将因为循环执行太快而来不及显示信息
+                    Application.DoEvents(); //必须加注这句代码，否则lblMsg将因为循环执行太快而来不及显示信息
                 }
                 if (totalDownloadedByte < totalBytes)
                     throw new IOException("连接中断，文件没有下载完整");
-                so.Close();
-                st.Close();
+                fileStream.Close();
+                responseStream.Close();
                 return true;
             }
-            catch (System.Exception ex)
+            catch (Exception ex)
             {
                 if (lblMsg != null)
                     MB.Error("下载发生错误，请尝试重新升级或联系客服。\n错误原因：" + ex.Message);
@@ -147,12 +147,12 @@ namespace Avatar
             }
             finally
             {
-                if (so != null)
-                    so.Close();
-                if (st != null)
-                    st.Close();
-                if (myrp != null)
-                    myrp.Close();
+                if (fileStream != null)
+                    fileStream.Close();
+                if (responseStream != null)
+                    responseStream.Close();
+                if (response != null)
+                    response.Close();
             }
 
 
