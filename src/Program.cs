@@ -16,7 +16,7 @@ namespace Avatar
             {
                 if (args.Length >= 1)
                 {
-                    string[] s = args[0].ToString().Split(new char[] { ',' });
+                    string[] s = args[0].Split(new char[] { ',' });
                     FrmUpdater.RestartSoft = s[0].Trim();
                     FrmUpdater.DownUrl = s.Length > 1 ? s[1].Trim() : null;
                 }
